@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Both Unity callbacks are empty, so adding this component changes no behaviour.
+/// </summary>
+public class AI_Start : MonoBehaviour
+{
+	// Use this for initialization
+	void Start ()
+	{
+	
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+	
+	}
+}
