@@ -64,7 +64,7 @@ namespace UnityEngine
 		static void Each(string message, bool starting = false)
 		{
 			foreach (var b in Live())
-				if (b && b.gameObject && b.enabled && b.started != starting)
+				if (b && b.enabled && b.started != starting)
 				{
 					b.started = true;
 					Call(b, message);
@@ -332,9 +332,11 @@ namespace UnityEngine
 			return new Quaternion((f.x + r.z) / s, (f.y + u.z) / s, s / 4, (r.y - u.x) / s);
 		}
 
+		static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
+
 		public static float Angle(Quaternion a, Quaternion b)
 		{
-			var dot = Math.Min(Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w), 1);
+			var dot = Math.Min(Math.Abs(Dot(a, b)), 1);
 			return (float)(Math.Acos(dot) * 2 * 180 / Math.PI);
 		}
 
@@ -343,7 +345,7 @@ namespace UnityEngine
 		{
 			var angle = Angle(from, to);
 			if (angle <= maxDegrees) return to;
-			float t = maxDegrees / angle, dot = from.x * to.x + from.y * to.y + from.z * to.z + from.w * to.w;
+			float t = maxDegrees / angle, dot = Dot(from, to);
 			if (dot < 0) { to = new Quaternion(-to.x, -to.y, -to.z, -to.w); dot = -dot; }
 			double th = Math.Acos(Math.Min(dot, 1)), a = Math.Sin((1 - t) * th) / Math.Sin(th), b = Math.Sin(t * th) / Math.Sin(th);
 			return new Quaternion((float)(a * from.x + b * to.x), (float)(a * from.y + b * to.y), (float)(a * from.z + b * to.z), (float)(a * from.w + b * to.w));
