@@ -82,7 +82,7 @@ public class CollisionSound : MonoBehaviour {
 		player.maxDistance = distanceSound;
 		player.volume = setVolume;
 		player.dopplerLevel = 0;
-		player.pitch = random.Next(-10, 10);
+		player.pitch = 1 + random.Next(-10, 10) / 100f;
 		player.Play();}		    
 	}
 	
@@ -95,7 +95,7 @@ public class CollisionSound : MonoBehaviour {
 		player.clip = Resources.Load(soundName) as AudioClip;
 		player.maxDistance = distanceSound;
 		player.volume = setVolume;
-		player.dopplerLevel = random.Next(-10, 10);
+		player.pitch = 1 + random.Next(-10, 10) / 100f;
 		player.Play();}	 
 	}
 }

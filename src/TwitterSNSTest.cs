@@ -7,8 +7,12 @@ public class TwitterSNSTest : MonoBehaviour {
 	/// Three buttons per row share the shorter screen side minus 40 px for the 10 px edges and
 	/// gaps; a 480 px side gives (480 - 40) / 3 ≈ 146.7 px per button.
 	/// </summary>
-	private float _buttonWidth = (Mathf.Min(Screen.height, Screen.width) - 40.0f) / 3.0f;
+	private float _buttonWidth;
 	private float _buttonHeight = 60.0f;
+
+	void Start () {
+		_buttonWidth = (Mathf.Min(Screen.height, Screen.width) - 40.0f) / 3.0f;
+	}
 
 	void OnGUI() {
 		

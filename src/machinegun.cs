@@ -36,7 +36,7 @@ public class MachineGun : MonoBehaviour
 		instantiatedBullet = Instantiate(bullet,muzzleTransform.position,muzzleTransform.rotation * bulletRotation) as GameObject;
 		instantiatedBullet.rigidbody.velocity = muzzleTransform.TransformDirection(Vector3.forward * 20.0f);
 
-		StopCoroutine("DelayedShot");
+		yield break;
 	}
 
 	void attack(int action)

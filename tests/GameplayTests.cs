@@ -160,6 +160,7 @@ public class GameplayTests : SceneTest
 		Hit(crate);
 		var source = crate.GetComponent<AudioSource>();
 		Assert.Equal((clip, 5f, 0.5f, true), (source.clip, source.maxDistance, source.volume, source.isPlaying));
+		Assert.InRange(source.pitch, 0.9f, 1.1f);
 		Hit(crate);
 		crate.playSound();
 		Assert.Single(crate.GetComponents<AudioSource>());
