@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 /// <summary>
 /// Plays a sound when another collider hits a collider on the same spot where this script is on.

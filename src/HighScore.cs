@@ -12,9 +12,8 @@ public class HighScore : MonoBehaviour {
 	/// Start this instance. Sets the font size.
 	/// </summary>
 	void Start () {
-		int screenWidth = Screen.width;
 		// The font scales with screen width; 720 px wide gives size 60.
-		guiText.fontSize = screenWidth / 12;
+		guiText.fontSize = Screen.width / 12;
 	}
 	
 	/// <summary>

@@ -14,7 +14,7 @@ public class TornadoCollision : MonoBehaviour {
 	}
 
 	void OnTriggerEnter(Collider other) {
-		CharacterController controller = other.gameObject.GetComponent(typeof(CharacterController)) as CharacterController;
+		controller = other.gameObject.GetComponent<CharacterController>();
 		
 		if (controller) {
 			// Move shifts by pushSpeed at once; SimpleMove treats it as a speed, dropping y and

@@ -6,14 +6,13 @@ public class facebookShareScore : MonoBehaviour{
 	Score score;
 	// Use this for initialization
 	void Awake () {
-		facebookButton = this.gameObject.GetComponent ("GUITexture") as GUITexture;
+		facebookButton = GetComponent<GUITexture>();
 		score = GameObject.Find("_score").GetComponent<Score>();
 	}
 	
 	void Start () {
 		#if UNITY_ANDROID || UNITY_IPHONE
-		int screenResolution = Screen.width;
-		facebookButton.pixelInset = new Rect(0,0,(screenResolution/8),(screenResolution/8)); 
+		facebookButton.pixelInset = new Rect(0,0,Screen.width/8,Screen.width/8); 
 		#endif
 	}
 	
@@ -22,6 +21,6 @@ public class facebookShareScore : MonoBehaviour{
 	}
 	
 	void OnMouseDown(){
-		FacebookSNS.Instance().PostMessage("I just scored "+score.getScore().ToString()+" Points playing Goat Destruction Simulator for iOS and Android! How crazy can you perform?", "https://play.google.com/store/apps/details?id=com.selreza.goatsimulator");			
+		FacebookSNS.Instance().PostMessage("I just scored "+score.getScore()+" Points playing Goat Destruction Simulator for iOS and Android! How crazy can you perform?", "https://play.google.com/store/apps/details?id=com.selreza.goatsimulator");			
 	}
 }

@@ -174,8 +174,6 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component, new() { return (T)Attach(new T()); }
 		public T GetComponent<T>() where T : Component { return GetComponents<T>().FirstOrDefault(); }
 		public T[] GetComponents<T>() where T : Component { return components.OfType<T>().ToArray(); }
-		public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
-		public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type); }
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 
 		/// <summary>Calls the named method on each component that has one.</summary>
