@@ -45,9 +45,9 @@ public class Explosion : MonoBehaviour {
 		if(tag == "gas_tank")
 		{
 			Instantiate (explosion, new Vector3 (transform.position.x, transform.position.y+1.5f, transform.position.z), new Quaternion(0,1,1,0));
-			GameObject afterEffect_1 = (GameObject) Instantiate (afterEffect, new Vector3 (transform.position.x, transform.position.y+1, transform.position.z), new Quaternion(0,1,1,0));
+			GameObject spawnedAfterEffect = (GameObject) Instantiate (afterEffect, new Vector3 (transform.position.x, transform.position.y+1, transform.position.z), new Quaternion(0,1,1,0));
 			Destroy (this.gameObject, 3);
-			Destroy(afterEffect_1, 20);
+			Destroy(spawnedAfterEffect, 20);
 		}
 		// The gas station itself stays in the scene, and its after-effect is placed 6 units along
 		// z.
@@ -61,9 +61,9 @@ public class Explosion : MonoBehaviour {
 		// The powerbox stays in place, and its explosion object is removed after 10 seconds.
 		if(tag == "powerbox" && exploded == false)
 		{
-			GameObject explosion_1 = (GameObject) Instantiate (explosion, new Vector3 (transform.position.x, transform.position.y+1.5f, transform.position.z), new Quaternion(0,1,1,0));
+			GameObject spawnedExplosion = (GameObject) Instantiate (explosion, new Vector3 (transform.position.x, transform.position.y+1.5f, transform.position.z), new Quaternion(0,1,1,0));
 			exploded = true;
-			Destroy (explosion_1, 10);
+			Destroy (spawnedExplosion, 10);
 
 		}
 		if(tag == "barrel1" && exploded == false)

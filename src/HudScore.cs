@@ -15,7 +15,7 @@ public class HudScore : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Updates the score after score.boolean is true.
+	/// Updates the score after score.doUpdate is set.
 	/// </summary>
 	void Update () {
 
